@@ -5,5 +5,7 @@ using UnityEngine;
 /// </summary>
 public class ForGooglePlayConsole : MonoBehaviour {
 
-	
+	private void ShowLeaderboard(){
+		Social.ShowLeaderboardUI();
+	}
 }
