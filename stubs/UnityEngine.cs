@@ -59,8 +59,6 @@ namespace UnityEngine
 			Player.objects.Add(this);
 		}
 
-		public bool activeSelf => active;
-
 		public void SetActive(bool value)
 		{
 			active = value;
