@@ -80,7 +80,7 @@ public static class Game
 		var bc = c.GetComponent<BallController>();
 		Console.WriteLine("shop: " + string.Join(" ", Enumerable.Range(1, 9).SelectMany(i => new[] { "Set" + i, "Buy" + i }).Where(n => GameObject.Find(n))));
 		Console.WriteLine("sound on: " + (bool)GameObject.Find("SoundOn") + ", volume " + Object.FindObjectsOfType<UIPlaySound>().FirstOrDefault()?.volume);
-		Console.WriteLine("ball: " + (ball ? ball.transform.position.ToString() : "gone") + ", crystals " + bc.Crystals + ", taps " + bc.ClickCount);
+		Console.WriteLine("ball: " + (ball ? ball.transform.position.ToString() : "gone") + ", crystals " + bc.Crystals + ", taps " + bc.ClickCount + ", zone jump " + bc.ZoneJump);
 		Console.WriteLine("time scale " + Time.timeScale.ToString(CultureInfo.InvariantCulture) + ", background " + Camera.main.backgroundColor);
 	}
 }
