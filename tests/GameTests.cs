@@ -25,6 +25,8 @@ public class GameTests
 	static string Label(string name) => Find(name).GetComponent<UILabel>().text;
 	static Rigidbody2D Body => Find("Ball").GetComponent<Rigidbody2D>();
 	static string Sprite => Find("Ball").GetComponent<SpriteRenderer>().sprite.name;
+	// Where the one falling ice block is.
+	static Vector3 Ice => Object.FindObjectsOfType<Rigidbody2D>().Single(r => r.gameObject.name.StartsWith("IceBlock")).transform.position;
 
 	// Scene "Main" after its Start and the deferred menu labels.
 	static void Boot() { Game.Start(1); Steps(2); }
@@ -186,7 +188,7 @@ public class GameTests
 			shook |= Camera.main.transform.rotation.eulerAngles.z != 0;
 		Assert.True(shook);
 		Steps(140);
-		var ice = Object.FindObjectsOfType<Rigidbody2D>().Single(r => r.gameObject.name.StartsWith("IceBlock")).transform.position;
+		var ice = Ice;
 		Assert.Equal(prediction.transform.position.x, ice.x);
 		Assert.InRange(ice.y, Camera.main.transform.position.y + 42, Camera.main.transform.position.y + 45);
 		Assert.Equal(2.07f, Time.timeScale, 3);
@@ -408,7 +410,7 @@ public class GameTests
 			Play();
 			Tap(20);
 			Steps(160);
-			var ice = Object.FindObjectsOfType<Rigidbody2D>().Single(r => r.gameObject.name.StartsWith("IceBlock")).transform.position;
+			var ice = Ice;
 			Hold(ice.x, ice.y);
 			Steps(3);
 			Assert.Equal(crashes, !Find("Ball"));
