@@ -16,6 +16,7 @@ public class BallController : MonoBehaviour
 	private bool Quake = false;
 	private bool Wind = false;
 	private float StartTime;
+	private float WindStartTime;
 	private float timer = 3.0f;
 	private int crystcount = 5;
 	private int i = 0;
@@ -77,9 +78,9 @@ public class BallController : MonoBehaviour
 			}
 			if(ClickCount % 50 == 0)
 			{
-				StartTime = Time.time;
+				WindStartTime = Time.time;
 				WindDirection[i].enabled = true;
-				// StartTime is set at the tap and the gust starts 2 s later, so with timer at 3 s
+				// WindStartTime is set at the tap and the gust starts 2 s later, so with timer at 3 s
 				// the wind blows for about 1 s.
 				Invoke("WindOK", 2.0f);
 			}
@@ -133,7 +134,7 @@ public class BallController : MonoBehaviour
 	private void AfterEarthquake()
 	{
 		if(Ball)
-			WindCount++;
+			EarthQuakeCount++;
 		Prediction.SetActive(false);
 	}
 
@@ -171,14 +172,14 @@ public class BallController : MonoBehaviour
 				}
 			}
 			
-			if(Time.time >= StartTime + timer)
+			if(Time.time >= WindStartTime + timer)
 			{
 				Wind = false;
 				WindDirection[i].enabled = false;
 				i = (i + 1) % 2;
 				Time.timeScale = Time.timeScale + 0.07f;
 				if(Ball)
-					EarthQuakeCount++;
+					WindCount++;
 			}
 		}
 		if(WindDirection[i].enabled)

@@ -162,6 +162,8 @@ public class NGUIController : MonoBehaviour {
             PlayPanel.alpha -= delta;
         if (ShowGameOver)
             GameOverPanel.alpha += delta;
+        else
+            GameOverPanel.alpha -= delta;
         if (ShowInfo)
             InformationPanel.alpha += delta;
         else

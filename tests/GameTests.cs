@@ -233,6 +233,10 @@ public class GameTests
 		Assert.True(Alpha("GameOverPanel") > 0);
 		Assert.Single(Object.FindObjectsOfType<SpriteRenderer>(), r => r.gameObject.name == "CrashBall1(Clone)");
 		Assert.DoesNotContain("interstitial", output.ToString());
+		// Lowering the flag fades the panel out again.
+		Controller<NGUIController>().ShowGameOver = false;
+		Steps(15);
+		Assert.Equal(0, Alpha("GameOverPanel"));
 	}
 
 	[Fact]
