@@ -99,7 +99,7 @@ public static class Scenes
 		});
 		ballC.Crystal = Prefabs("Crystal", 1, (b, i) => {
 			Collider<CircleCollider2D>(b, true).radius = 1.5f;
-			b.AddComponent<CollecctCrystal>();
+			b.AddComponent<CollectCrystal>();
 		})[0];
 		foreach (var hazard in move.Wall.Concat(ballC.IceBlocks))
 			hazard.AddComponent<ForColliderWall>();

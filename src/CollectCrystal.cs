@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// Adds one crystal when the object named "Ball" enters, then removes itself.
 /// </summary>
-public class CollecctCrystal : MonoBehaviour {
+public class CollectCrystal : MonoBehaviour {
 
 	public GameObject Ball;
 	public BallController BC;
