@@ -18,8 +18,8 @@ public class BallController : MonoBehaviour
 	private float StartTime;
 	private float WindStartTime;
 	private float timer = 3.0f;
-	private int crystcount = 5;
-	private int i = 0;
+	private int crystalPeriod = 5;
+	private int windIndex = 0;
 	private int IceBlockPosX;
 	private ButtonController ButtC;
 	public GameObject Prediction;
@@ -55,12 +55,12 @@ public class BallController : MonoBehaviour
 			Force = Force * (-1);
 			ClickCount++;
 			
-			if(ClickCount % crystcount == 0)
+			if(ClickCount % crystalPeriod == 0)
 			{
 				// Integer Range excludes its max, so x falls in -5..5; the crystal appears 50
 				// units above the ball.
-				GameObject cr = Instantiate(Crystal, new Vector3(5 - UnityEngine.Random.Range(0,11),Ball.transform.localPosition.y + 50,0),Quaternion.Euler(0,0,0)) as GameObject;
-				Destroy(cr, 10.0f); 
+				GameObject crystal = Instantiate(Crystal, new Vector3(5 - UnityEngine.Random.Range(0,11),Ball.transform.localPosition.y + 50,0),Quaternion.Euler(0,0,0)) as GameObject;
+				Destroy(crystal, 10.0f); 
 			}
 
 			if(ClickCount % 20 == 0)
@@ -79,7 +79,7 @@ public class BallController : MonoBehaviour
 			if(ClickCount % 50 == 0)
 			{
 				WindStartTime = Time.time;
-				WindDirection[i].enabled = true;
+				WindDirection[windIndex].enabled = true;
 				// WindStartTime is set at the tap and the gust starts 2 s later, so with timer at 3 s
 				// the wind blows for about 1 s.
 				Invoke("WindOK", 2.0f);
@@ -89,8 +89,8 @@ public class BallController : MonoBehaviour
 			{
 				// Crystals come every 5 taps at first, then one tap sooner every 90 taps, down to
 				// every tap.
-				if(crystcount != 1)
-					crystcount--;
+				if(crystalPeriod != 1)
+					crystalPeriod--;
 			}
 		}
 	}
@@ -99,7 +99,7 @@ public class BallController : MonoBehaviour
 	{
 		Destroy(Ball);
 		// Destroy is deferred to the end of the frame, so Ball's transform is still readable here.
-		GameObject cr = Instantiate(CrashBall, Ball.transform.position,Ball.transform.rotation) as GameObject;
+		Instantiate(CrashBall, Ball.transform.position,Ball.transform.rotation);
 		Invoke("ShowGameOver", 2.0f);
 
 		// Shows an ad after every third game; a count of 0 is excluded.
@@ -122,12 +122,12 @@ public class BallController : MonoBehaviour
 
 	private void Earthquake()
 	{
-		GameObject sn = Instantiate(IceBlocks[UnityEngine.Random.Range(0, IceBlocks.Length)], Camera.main.transform.localPosition + new Vector3(IceBlockPosX, 45, 10),Quaternion.Euler(0,0,0)) as GameObject;
+		GameObject iceBlock = Instantiate(IceBlocks[UnityEngine.Random.Range(0, IceBlocks.Length)], Camera.main.transform.localPosition + new Vector3(IceBlockPosX, 45, 10),Quaternion.Euler(0,0,0)) as GameObject;
 
 		if(ButtC.CurrBall == 9 || ButtC.CurrBall == 8)
-			Destroy(sn.GetComponent<ForColliderWall>());
+			Destroy(iceBlock.GetComponent<ForColliderWall>());
 
-		Destroy(sn, 5.0f);
+		Destroy(iceBlock, 5.0f);
 		Invoke("AfterEarthquake", 5.0f);
 	}
 
@@ -158,14 +158,14 @@ public class BallController : MonoBehaviour
 			{
 				if(ButtC.CurrBall == 7 || ButtC.CurrBall == 9)
 				{
-					if(i==0)
+					if(windIndex==0)
 						Ball.GetComponent<Rigidbody2D>().AddForce(new Vector2(-6,0));
 					else
 						Ball.GetComponent<Rigidbody2D>().AddForce(new Vector2(6,0));
 				}
 				else
 				{
-					if(i==0)
+					if(windIndex==0)
 						Ball.GetComponent<Rigidbody2D>().AddForce(new Vector2(-12,0));
 					else
 						Ball.GetComponent<Rigidbody2D>().AddForce(new Vector2(12,0));
@@ -175,15 +175,15 @@ public class BallController : MonoBehaviour
 			if(Time.time >= WindStartTime + timer)
 			{
 				Wind = false;
-				WindDirection[i].enabled = false;
-				i = (i + 1) % 2;
+				WindDirection[windIndex].enabled = false;
+				windIndex = (windIndex + 1) % 2;
 				Time.timeScale = Time.timeScale + 0.07f;
 				if(Ball)
 					WindCount++;
 			}
 		}
-		if(WindDirection[i].enabled)
-			Snow.transform.localRotation = Quaternion.Euler(0,0,Mathf.Lerp(Snow.transform.localRotation.eulerAngles.z, 90 + Mathf.Pow(-1,i + 1 ) * 60, Time.deltaTime * 3));
+		if(WindDirection[windIndex].enabled)
+			Snow.transform.localRotation = Quaternion.Euler(0,0,Mathf.Lerp(Snow.transform.localRotation.eulerAngles.z, 90 + Mathf.Pow(-1,windIndex + 1 ) * 60, Time.deltaTime * 3));
 		else
 			Snow.transform.localRotation = Quaternion.Euler(0,0,Mathf.Lerp(Snow.transform.localRotation.eulerAngles.z, 90, Time.deltaTime * 3));
 	}
