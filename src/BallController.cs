@@ -59,7 +59,7 @@ public class BallController : MonoBehaviour
 			{
 				// Integer Range excludes its max, so x falls in -5..5; the crystal appears 50
 				// units above the ball.
-				GameObject crystal = Instantiate(Crystal, new Vector3(5 - UnityEngine.Random.Range(0,11),Ball.transform.localPosition.y + 50,0),Quaternion.Euler(0,0,0)) as GameObject;
+				GameObject crystal = Instantiate(Crystal, new Vector3(5 - UnityEngine.Random.Range(0,11),Ball.transform.localPosition.y + 50,0),Quaternion.Euler(0,0,0));
 				Destroy(crystal, 10.0f); 
 			}
 
@@ -122,7 +122,7 @@ public class BallController : MonoBehaviour
 
 	private void Earthquake()
 	{
-		GameObject iceBlock = Instantiate(IceBlocks[UnityEngine.Random.Range(0, IceBlocks.Length)], Camera.main.transform.localPosition + new Vector3(IceBlockPosX, 45, 10),Quaternion.Euler(0,0,0)) as GameObject;
+		GameObject iceBlock = Instantiate(IceBlocks[UnityEngine.Random.Range(0, IceBlocks.Length)], Camera.main.transform.localPosition + new Vector3(IceBlockPosX, 45, 10),Quaternion.Euler(0,0,0));
 
 		if(ButtC.CurrBall == 9 || ButtC.CurrBall == 8)
 			Destroy(iceBlock.GetComponent<ForColliderWall>());

@@ -21,10 +21,10 @@ public class MainCameraMove : MonoBehaviour {
 		GetComponent<Camera>().orthographicSize = sizeWall/2;
 		WallL = new GameObject[2];
 		WallR = new GameObject[2];
-		WallL[0] = Instantiate(Wall[4], new Vector3(-16, 15, 0), Quaternion.Euler(0,0,180)) as GameObject;
-		WallL[1] = Instantiate(Wall[3], new Vector3(-16, 15+sizeWall, 0), Quaternion.Euler(0,0,180)) as GameObject;
-		WallR[0] = Instantiate(Wall[4], new Vector3(16, 15, 0), Quaternion.Euler(0,0,0)) as GameObject;
-		WallR[1] = Instantiate(Wall[2], new Vector3(16, 15+sizeWall, 0), Quaternion.Euler(0,0,0)) as GameObject;
+		WallL[0] = Instantiate(Wall[4], new Vector3(-16, 15, 0), Quaternion.Euler(0,0,180));
+		WallL[1] = Instantiate(Wall[3], new Vector3(-16, 15+sizeWall, 0), Quaternion.Euler(0,0,180));
+		WallR[0] = Instantiate(Wall[4], new Vector3(16, 15, 0), Quaternion.Euler(0,0,0));
+		WallR[1] = Instantiate(Wall[2], new Vector3(16, 15+sizeWall, 0), Quaternion.Euler(0,0,0));
 	}
 	
 	
@@ -47,10 +47,10 @@ public class MainCameraMove : MonoBehaviour {
 			// read for the replacement's position and rotation.
 			Destroy(WallL[currWall]);
 			int i= Random.Range(0,Wall.Length);
-			WallL[currWall] = Instantiate(Wall[i],WallL[currWall].transform.position,WallL[currWall].transform.rotation) as GameObject;
+			WallL[currWall] = Instantiate(Wall[i],WallL[currWall].transform.position,WallL[currWall].transform.rotation);
 			Destroy(WallR[currWall]);
 			i= Random.Range(0,Wall.Length);
-			WallR[currWall] = Instantiate(Wall[i],WallR[currWall].transform.position,WallR[currWall].transform.rotation) as GameObject;
+			WallR[currWall] = Instantiate(Wall[i],WallR[currWall].transform.position,WallR[currWall].transform.rotation);
 			// Alternates so the pair just moved becomes the upper one.
 			currWall = (currWall+1)%2;
 		}
