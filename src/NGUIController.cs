@@ -62,20 +62,20 @@ public class NGUIController : MonoBehaviour {
         // font sizes below are multiples of it.
         float Width = Screen.width / 6f;
         // Scale that makes a 512-unit widget one Width wide, e.g. 180 / 512 ≈ 0.35.
-        float obj = Width / 512;
+        float scale = Width / 512;
 
-        SoundOff.transform.localScale = new Vector3(obj, obj, 1);
-        SoundOn.transform.localScale = new Vector3(obj, obj, 1);
-        Rating.transform.localScale = new Vector3(obj, obj, 1);
-        Info.transform.localScale = new Vector3(obj, obj, 1);
-        Shop.transform.localScale = new Vector3(obj, obj, 1);
+        SoundOff.transform.localScale = new Vector3(scale, scale, 1);
+        SoundOn.transform.localScale = new Vector3(scale, scale, 1);
+        Rating.transform.localScale = new Vector3(scale, scale, 1);
+        Info.transform.localScale = new Vector3(scale, scale, 1);
+        Shop.transform.localScale = new Vector3(scale, scale, 1);
 
         LabelInformation.fontSize = (int)(Width / 2);
         LabelTitle.fontSize = (int)(Width * 0.7f);
 
         // A 512-unit widget scaled to span the full screen width.
         TapToPlay.transform.localScale = new Vector3((float)Screen.width / 512, (float)Screen.width / 512, 1);
-        Crystal.transform.localScale = new Vector3(obj, obj, 1);
+        Crystal.transform.localScale = new Vector3(scale, scale, 1);
 
         // Vector2 converts to Vector3 with z = 0. Both sound buttons share this spot.
         SoundOff.transform.localPosition = SoundOn.transform.localPosition = new Vector2(1.5f * Width, 1.5f * Width);
@@ -99,9 +99,9 @@ public class NGUIController : MonoBehaviour {
         WindLeft.transform.localPosition = new Vector2(0, Width * 1);
         WindRight.transform.localPosition = new Vector2(0, Width * 1);
 
-        Retry.transform.localScale = new Vector3(obj * 2, obj * 2, 1);
-        Rate.transform.localScale = new Vector3(obj, obj, 1);
-        Share.transform.localScale = new Vector3(obj, obj, 1);
+        Retry.transform.localScale = new Vector3(scale * 2, scale * 2, 1);
+        Rate.transform.localScale = new Vector3(scale, scale, 1);
+        Share.transform.localScale = new Vector3(scale, scale, 1);
 
         Result.fontSize = (int)(Width * 0.45f);
 
@@ -110,15 +110,15 @@ public class NGUIController : MonoBehaviour {
         Share.transform.localPosition = new Vector2(-0.5f * Width, -1.5f * Width);
         Result.transform.localPosition = new Vector2(0, 1 * Width);
 
-        Back.transform.localScale = new Vector3(obj, obj, 1);
+        Back.transform.localScale = new Vector3(scale, scale, 1);
         HelpLabel.fontSize = (int)(Width * 0.35f);
 
         Back.transform.localPosition = new Vector2(0, 1.5f * Width);
         HelpLabel.transform.localPosition = new Vector2(0, -0.7f * Width);
 		
-		BackShop.transform.localScale = new Vector3(obj, obj, 1);
+		BackShop.transform.localScale = new Vector3(scale, scale, 1);
 		ScoreShop.fontSize = (int)(Width / 2);
-        CrystalShop.transform.localScale = new Vector3(obj, obj, 1);
+        CrystalShop.transform.localScale = new Vector3(scale, scale, 1);
 		
 		// The scroll bar and the clip regions are one Width narrower than the screen.
 		ScrollBar.foregroundWidget.width = (int)(Screen.width-Width);
