@@ -25,19 +25,17 @@ public class ButtonController : MonoBehaviour {
 		if (GetComponent<SaveController>().Sound == 0) {
 			sound = false;
 			SoundOn.gameObject.SetActive(false);
-			UIPlaySound[] audio = FindObjectsOfType<UIPlaySound>();
-			foreach (UIPlaySound sounds in audio) 
+			foreach (UIPlaySound playSound in FindObjectsOfType<UIPlaySound>()) 
 			{
-				sounds.volume = 0;
+				playSound.volume = 0;
 			}
 		}
 		else {
 			sound = true;
 			SoundOn.gameObject.SetActive(true);
-			UIPlaySound[] audio = FindObjectsOfType<UIPlaySound>();
-			foreach (UIPlaySound sounds in audio) 
+			foreach (UIPlaySound playSound in FindObjectsOfType<UIPlaySound>()) 
 			{
-				sounds.volume = 1;
+				playSound.volume = 1;
 			}
 		}
 		// Ownership is checked by key presence only; the stored value is never read. The key
@@ -163,10 +161,9 @@ public class ButtonController : MonoBehaviour {
 	private void Sound(){
 		if (sound){
 			SoundOn.gameObject.SetActive(false);
-			UIPlaySound[] audio = FindObjectsOfType<UIPlaySound>();
-			foreach (UIPlaySound sounds in audio) 
+			foreach (UIPlaySound playSound in FindObjectsOfType<UIPlaySound>()) 
 			{
-				sounds.volume = 0;
+				playSound.volume = 0;
 			}
 			// Invoke with zero delay still runs on a later frame, so SaveSound runs after sound
 			// has been flipped below.
@@ -175,10 +172,9 @@ public class ButtonController : MonoBehaviour {
 		}
 		else {
 			SoundOn.gameObject.SetActive(true);
-			UIPlaySound[] audio = FindObjectsOfType<UIPlaySound>();
-			foreach (UIPlaySound sounds in audio) 
+			foreach (UIPlaySound playSound in FindObjectsOfType<UIPlaySound>()) 
 			{
-				sounds.volume = 1;
+				playSound.volume = 1;
 			}
 			GetComponent<SaveController>().Invoke("SaveSound",0);
 			sound = true;
