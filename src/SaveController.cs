@@ -12,7 +12,7 @@ public class SaveController : MonoBehaviour {
 	public UILabel ScoreMeinMenu;
 	public UILabel ScoreAfterPlay;
 	public UILabel ScoreShop;
-    public float H;
+    public float Height;
 
 	// Use this for initialization
 	void Awake () {
@@ -49,9 +49,9 @@ public class SaveController : MonoBehaviour {
 	
 	private void ShowScoreAfterPlay(){
         // Height / 10 is truncated, then divided by 10, e.g. 1234.5 gives 123, then 12.3.
-        H = (int)(Camera.main.GetComponent<MainCameraMove>().Height / 10) / 10.0f;
-		if (H > MaxHeight){
-			MaxHeight = H;
+        Height = (int)(Camera.main.GetComponent<MainCameraMove>().Height / 10) / 10.0f;
+		if (Height > MaxHeight){
+			MaxHeight = Height;
 			PlayerPrefs.SetFloat("MaxHeight", MaxHeight);
 		}
 		GameCount++;
@@ -61,7 +61,7 @@ public class SaveController : MonoBehaviour {
 		Crystals += GetComponent<BallController>().Crystals;
 		PlayerPrefs.SetInt("Crystal", Crystals);
 		
-		ScoreAfterPlay.text = "Height: "+H + "m\n"+
+		ScoreAfterPlay.text = "Height: "+Height + "m\n"+
 			"Candies: "+GetComponent<BallController>().Crystals;
 	}
 	
